@@ -163,15 +163,19 @@ public class First_1 : MonoBehaviour
         UI_1.Move1 = true;
         SE_1.PlaySE(2);
         BGM_1.StopAllBGM();
-        // Game-mode scenes use odd codes 1, 3, 5, 7 and 9, the shop uses 100 and the gallery 200.
-        // The even-numbered handlers only play sound 6.
+        // Game-mode scenes use codes 1 to 9, the shop 100, the gallery 200, records 300 and
+        // missions 400.
         UI_1.Scene1 = 1;
         UI_1.ToggleSceneChange(true, UI_1.SceneChangeTime1);
     }
 
     public void Play2()
     {
-        SE_1.PlaySE(6);
+        UI_1.Move1 = true;
+        SE_1.PlaySE(2);
+        BGM_1.StopAllBGM();
+        UI_1.Scene1 = 2;
+        UI_1.ToggleSceneChange(true, UI_1.SceneChangeTime1);
     }
 
     public void Play3()
@@ -185,7 +189,11 @@ public class First_1 : MonoBehaviour
 
     public void Play4()
     {
-        SE_1.PlaySE(6);
+        UI_1.Move1 = true;
+        SE_1.PlaySE(2);
+        BGM_1.StopAllBGM();
+        UI_1.Scene1 = 4;
+        UI_1.ToggleSceneChange(true, UI_1.SceneChangeTime1);
     }
 
     public void Play5()
@@ -199,7 +207,11 @@ public class First_1 : MonoBehaviour
 
     public void Play6()
     {
-        SE_1.PlaySE(6);
+        UI_1.Move1 = true;
+        SE_1.PlaySE(2);
+        BGM_1.StopAllBGM();
+        UI_1.Scene1 = 6;
+        UI_1.ToggleSceneChange(true, UI_1.SceneChangeTime1);
     }
 
     public void Play7()
@@ -213,7 +225,11 @@ public class First_1 : MonoBehaviour
 
     public void Play8()
     {
-        SE_1.PlaySE(6);
+        UI_1.Move1 = true;
+        SE_1.PlaySE(2);
+        BGM_1.StopAllBGM();
+        UI_1.Scene1 = 8;
+        UI_1.ToggleSceneChange(true, UI_1.SceneChangeTime1);
     }
 
     public void Play9()
@@ -243,12 +259,18 @@ public class First_1 : MonoBehaviour
 
     public void Record()
     {
-        SE_1.PlaySE(6);
+        UI_1.Move1 = true;
+        SE_1.PlaySE(2);
+        UI_1.Scene1 = 300;
+        UI_1.ToggleSceneChange(true, UI_1.SceneChangeTime1);
     }
 
     public void Mission()
     {
-        SE_1.PlaySE(6);
+        UI_1.Move1 = true;
+        SE_1.PlaySE(2);
+        UI_1.Scene1 = 400;
+        UI_1.ToggleSceneChange(true, UI_1.SceneChangeTime1);
     }
 
     private void AddEventHandlers(Button button, int index)
