@@ -23,7 +23,7 @@ namespace UnityEngine
         }
         public static bool operator !=(Object a, Object b) => !(a == b);
         public static implicit operator bool(Object o) => o != null;
-        public override bool Equals(object o) => o is Object other ? this == other : o is null && IsGone;
+        public override bool Equals(object o) => ReferenceEquals(this, o);
         public override int GetHashCode() => base.GetHashCode();
         public override string ToString() => name;
 
