@@ -319,7 +319,7 @@ namespace UnityEngine
                 foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
                 {
                     bool serialized = t.Assembly == typeof(Engine).Assembly || f.IsPublic || f.GetCustomAttribute<SerializeField>() != null;
-                    if (serialized && (f.Attributes & (FieldAttributes.NotSerialized | FieldAttributes.InitOnly)) == 0) f.SetValue(to, Remap(f.GetValue(from), map));
+                    if (serialized && !f.IsInitOnly && !f.IsDefined(typeof(NonSerializedAttribute))) f.SetValue(to, Remap(f.GetValue(from), map));
                 }
         }
 
