@@ -139,8 +139,8 @@ void Start()
   }
   void OnButtonClick(int index)
   {
-    // Face-up cards and matched cards ignore clicks.
-    if (buttonFlipped1[index]) return;
+    // Face-up cards, matched cards and any card while two are chosen ignore clicks.
+    if (buttonFlipped1[index] || secondSelectedIndex1 != -1) return;
     if (!UI_1.Button1) return;
 
     UI_1.Button1 = false;
@@ -154,8 +154,6 @@ void Start()
       secondSelectedIndex1 = index;
       StartCoroutine(CheckMatch());
     }
-    // A third click while a mismatch waits for CardReset still flips a card, because neither index
-    // is -1 and no branch runs.
     StartCoroutine(ShowCardAfterDelay(index));
     buttonFlipped1[index] = true;
     UI_1.Button1 = true;
