@@ -151,11 +151,7 @@ public class Play7Tests
     static void OpenWithPoints(int seed)
     {
         Game.Start(seed);
-        // TODO(merge): earn through Play_8. Until Play_8's scene lands, Point1 is saved instead;
-        // then drop the SetInt line and the Do line below it, and use the real commands:
-        // Game.Do("click Play8", "wait 1", "click Mission800", "click MenuON", "click RETURN", "wait 1", "click Play7", "wait 1");
-        PlayerPrefs.SetInt("Point1", 1000);
-        Game.Do("click Play7", "wait 1");
+        Game.Do("click Play8", "wait 1", "click Mission800", "click MenuON", "click RETURN", "wait 1", "click Play7", "wait 1");
         Random.InitState(seed);
     }
 

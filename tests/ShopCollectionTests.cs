@@ -110,9 +110,6 @@ public class ShopCollectionTests
     static void EarnPoints()
     {
         Game.Start();
-        // TODO(merge): earn through Play_8. Its scene is not in this branch yet, so the points are
-        // saved instead; once it lands, replace this line with
-        // Game.Do("click Play8", "wait 1", "click Mission800", "click MenuON", "click RETURN", "wait 1");
-        PlayerPrefs.SetInt("Point1", 1000);
+        Game.Do("click Play8", "wait 1", "click Mission800", "click MenuON", "click RETURN", "wait 1");
     }
 }
