@@ -234,4 +234,16 @@ public static partial class Scenes
         if (onClick != null) button.onClick.AddListener(onClick);
         return button;
     }
+
+    /// <summary>An EventTrigger on a button: pointer down to the first handler, up to the second.</summary>
+    static void Hold(Button button, UnityAction down, UnityAction up)
+    {
+        EventTrigger trigger = button.gameObject.AddComponent<EventTrigger>();
+        var downEntry = new EventTrigger.Entry { eventID = EventTriggerType.PointerDown };
+        downEntry.callback.AddListener(data => down());
+        var upEntry = new EventTrigger.Entry { eventID = EventTriggerType.PointerUp };
+        upEntry.callback.AddListener(data => up());
+        trigger.triggers.Add(downEntry);
+        trigger.triggers.Add(upEntry);
+    }
 }

@@ -1,7 +1,5 @@
 using System.Reflection;
 using UnityEngine;
-using UnityEngine.Events;
-using UnityEngine.EventSystems;
 using UnityEngine.UI;
 
 public static partial class Scenes
@@ -37,17 +35,5 @@ public static partial class Scenes
         play.splitButton = Btn("splitButton", null, null, Art("Split"));
 
         play.StartButton1 = Btn("GameStart", null, play.GameStart, Art("GameStart")).gameObject;
-
-        // An EventTrigger on a bet button: pointer down to the first handler, up to the second.
-        void Hold(Button button, UnityAction down, UnityAction up)
-        {
-            EventTrigger trigger = button.gameObject.AddComponent<EventTrigger>();
-            var downEntry = new EventTrigger.Entry { eventID = EventTriggerType.PointerDown };
-            downEntry.callback.AddListener(data => down());
-            var upEntry = new EventTrigger.Entry { eventID = EventTriggerType.PointerUp };
-            upEntry.callback.AddListener(data => up());
-            trigger.triggers.Add(downEntry);
-            trigger.triggers.Add(upEntry);
-        }
     }
 }

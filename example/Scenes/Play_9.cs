@@ -1,5 +1,4 @@
 using UnityEngine;
-using UnityEngine.EventSystems;
 using UnityEngine.UI;
 
 public static partial class Scenes
@@ -12,13 +11,7 @@ public static partial class Scenes
         Transform root = play.transform;
 
         Button life = Btn("OnButtonClick1", root, play.OnButtonClick1, Art("Life"));
-        EventTrigger trigger = life.gameObject.AddComponent<EventTrigger>();
-        var down = new EventTrigger.Entry { eventID = EventTriggerType.PointerDown };
-        down.callback.AddListener(data => play.OnButtonPressDown());
-        var up = new EventTrigger.Entry { eventID = EventTriggerType.PointerUp };
-        up.callback.AddListener(data => play.OnButtonPressUp());
-        trigger.triggers.Add(down);
-        trigger.triggers.Add(up);
+        Hold(life, play.OnButtonPressDown, play.OnButtonPressUp);
 
         play.clickCountText = Text("clickCountText", root);
         play.resultObject1 = Img("resultObject1", root, Art("Result")).gameObject;
