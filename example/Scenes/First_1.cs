@@ -15,11 +15,7 @@ public static partial class Scenes
             Add<SpriteRenderer>(name, first.Title1.transform).sprite = Art(name);
         Btn("FadeOutTitle", first.Title1.transform, first.FadeOutTitle);
 
-        first.Character1 = Enumerable.Range(0, 3).Select(i =>
-        {
-            SpriteRenderer character = Add<SpriteRenderer>("Character1[" + i + "]");
-            return character.gameObject;
-        }).ToArray();
+        first.Character1 = Enumerable.Range(0, 3).Select(i => Add<SpriteRenderer>("Character1[" + i + "]").gameObject).ToArray();
         first.Character2 = Enumerable.Range(1, 5).Select(i => Art("Character" + i)).ToArray();
 
         first.panelTransform = (RectTransform)Obj("panelTransform").transform;
@@ -36,10 +32,8 @@ public static partial class Scenes
 
     static void BuildPersistentObjects()
     {
-        GameObject canvas = Obj("Canvas");
-        canvas.AddComponent<Canvas>();
-        UI_1 ui = canvas.AddComponent<UI_1>();
-        Transform root = canvas.transform;
+        UI_1 ui = Add<Canvas>("Canvas").gameObject.AddComponent<UI_1>();
+        Transform root = ui.transform;
 
         ui.Menu1 = Img("Menu1", root, Art("Menu")).gameObject;
         Btn("MenuOFF", ui.Menu1.transform, ui.MenuOFF);

@@ -9,9 +9,7 @@ public static partial class Scenes
     public static void Play_5()
     {
         Play_5 play = Add<Play_5>("Play_5");
-        GameObject canvas = Obj("Canvas");
-        canvas.AddComponent<Canvas>();
-        Transform root = canvas.transform;
+        Transform root = Add<Canvas>("Canvas").transform;
 
         play.NORMAL1 = Art("NORMAL1");
         play.HARD1 = Art("HARD1");
