@@ -21,4 +21,10 @@ static class Game
     /// <summary>The line of `show` that starts with the object's name (after its indent).</summary>
     public static string Line(string show, string name) =>
         show.Split('\n').FirstOrDefault(l => l.TrimStart().StartsWith(name + " ") || l.Trim() == name);
+
+    /// <summary>The text that line of `show` gives the object (null where the object is not shown).</summary>
+    public static string Text(string show, string name) => Line(show, name)?.Split('"')[1];
+
+    /// <summary>Whether SE_1's sound of that index is playing.</summary>
+    public static bool Sound(int index) => Object.FindObjectOfType<SE_1>().GetComponents<AudioSource>()[index].isPlaying;
 }

@@ -71,7 +71,7 @@ public class Play1Tests
         string show = Game.Do("wait 1", "show");
         Assert.Contains("ClearText1 \"CLEAR TIME\"", show);
         Assert.Contains("ClearObject1 [ClearTime0]", show);
-        string time = Game.Line(show, "ClearText2").Trim().Split('"')[1];
+        string time = Game.Text(show, "ClearText2");
         Assert.Matches(@"^\d\d\.\d\d$", time);
         Assert.InRange(float.Parse(time), 1f, 29.99f);
         Assert.Equal(200, PlayerPrefs.GetInt("Point1"));

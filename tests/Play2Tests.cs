@@ -151,7 +151,7 @@ public class Play2Tests
 
     static int Count(int seat) => new[] { Play_2.HandCount2, Play_2.HandCount3, Play_2.HandCount4 }[seat - 2];
 
-    static string Placing() => Game.Line(Game.Do("show"), "ClearText2")?.Split('"')[1];
+    static string Placing() => Game.Text(Game.Do("show"), "ClearText2");
 
     /// <summary>Whether a card may go on the pile: same suit or number, or a joker on either side.</summary>
     static bool Legal(string face)

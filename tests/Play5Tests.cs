@@ -89,7 +89,7 @@ public class Play5Tests
     {
         Start("Play5");
         string show = Game.Do("click nextButton1", "show");
-        Assert.True(Object.FindObjectOfType<SE_1>().GetComponents<AudioSource>()[6].isPlaying);
+        Assert.True(Game.Sound(6));
         Assert.Null(Game.Line(show, "nextButton2"));
         Assert.Contains("\"問題数\\n1 / 6\"", Game.Line(show, "StageCount1"));
         Assert.True(Timer(show) < 1f);

@@ -14,8 +14,8 @@ public class Play7Tests
         Assert.Equal("  currentBetText \"0\"", Game.Line(show, "currentBetText"));
 
         Game.Do("click placeBetButton", "wait 0.5");
-        Assert.True(Sound(6));
-        Assert.False(Sound(22));
+        Assert.True(Game.Sound(6));
+        Assert.False(Game.Sound(22));
         Assert.Empty(Cards(true));
         Assert.NotNull(Game.Line(Game.Do("show"), "placeBetButton"));
     }
@@ -35,14 +35,14 @@ public class Play7Tests
         Assert.Contains("active False", Game.Do("show Bet1"));
         Assert.Equal(new[] { "ハート１２", "ダイヤ１" }, Cards(true));
         Assert.Equal(new[] { "ハート５" }, Cards(false));
-        Assert.Equal("21", Value(show, "playerHandValueText"));
-        Assert.Equal("5", Value(show, "dealerHandValueText"));
+        Assert.Equal("21", Game.Text(show, "playerHandValueText"));
+        Assert.Equal("5", Game.Text(show, "dealerHandValueText"));
 
         show = Game.Do("click standButton", "wait 5", "show");
         Assert.Equal(3, Cards(false).Length);
-        Assert.Equal("17", Value(show, "dealerHandValueText"));
-        Assert.Equal("獲得賞金", Value(show, "ClearText1"));
-        Assert.Equal("200円", Value(show, "ClearText2"));
+        Assert.Equal("17", Game.Text(show, "dealerHandValueText"));
+        Assert.Equal("獲得賞金", Game.Text(show, "ClearText1"));
+        Assert.Equal("200円", Game.Text(show, "ClearText2"));
         Assert.Equal(1100, PlayerPrefs.GetInt("Point1"));
         Assert.Equal(200f, PlayerPrefs.GetFloat("BestTime7"));
         Assert.Equal(0, PlayerPrefs.GetInt("Mission7"));
@@ -54,7 +54,7 @@ public class Play7Tests
         OpenWithPoints(1);
         Game.Do("click decreaseBetButton", "wait 0.2");
         Assert.Equal("100", Bet());
-        Assert.True(Sound(6));
+        Assert.True(Game.Sound(6));
 
         Game.Do("down increaseBetButton", "wait 1", "up increaseBetButton");
         int held = int.Parse(Bet());
@@ -73,18 +73,18 @@ public class Play7Tests
     {
         string show = Round(31, "click hitButton", "wait 1", "show");
         Assert.Equal(3, Cards(true).Length);
-        Assert.Equal("29", Value(show, "playerHandValueText"));
+        Assert.Equal("29", Game.Text(show, "playerHandValueText"));
         Assert.Single(Cards(false));
-        Assert.Equal("損失額", Value(show, "ClearText1"));
-        Assert.Equal("100円", Value(show, "ClearText2"));
+        Assert.Equal("損失額", Game.Text(show, "ClearText1"));
+        Assert.Equal("100円", Game.Text(show, "ClearText2"));
         Assert.Equal(900, PlayerPrefs.GetInt("Point1"));
     }
 
     [Fact]
     public void AcesCountElevenUntilTheHandWouldGoOverTwentyOne()
     {
-        Assert.Equal("18", Value(Round(13, "show"), "playerHandValueText"));
-        Assert.Equal("13", Value(Game.Do("click hitButton", "wait 0.5", "show"), "playerHandValueText"));
+        Assert.Equal("18", Game.Text(Round(13, "show"), "playerHandValueText"));
+        Assert.Equal("13", Game.Text(Game.Do("click hitButton", "wait 0.5", "show"), "playerHandValueText"));
     }
 
     [Fact]
@@ -92,24 +92,24 @@ public class Play7Tests
     {
         string show = Round(34, "click standButton", "wait 6", "show");
         Assert.Equal(5, Cards(false).Length);
-        Assert.Equal("19", Value(show, "dealerHandValueText"));
-        Assert.Equal("損失額", Value(show, "ClearText1"));
+        Assert.Equal("19", Game.Text(show, "dealerHandValueText"));
+        Assert.Equal("損失額", Game.Text(show, "ClearText1"));
         Assert.Equal(900, PlayerPrefs.GetInt("Point1"));
 
         show = Round(8, "click standButton", "wait 5", "show");
         Assert.Equal(new[] { "スペード６", "スペード１" }, Cards(false));
-        Assert.Equal("17", Value(show, "dealerHandValueText"));
-        Assert.Equal("獲得賞金", Value(show, "ClearText1"));
+        Assert.Equal("17", Game.Text(show, "dealerHandValueText"));
+        Assert.Equal("獲得賞金", Game.Text(show, "ClearText1"));
     }
 
     [Fact]
     public void APushReturnsTheBet()
     {
         string show = Round(56, "click standButton", "wait 5", "show");
-        Assert.Equal("20", Value(show, "playerHandValueText"));
-        Assert.Equal("20", Value(show, "dealerHandValueText"));
-        Assert.Equal("賭け金が返金されました", Value(show, "ClearText1"));
-        Assert.Equal("100円", Value(show, "ClearText2"));
+        Assert.Equal("20", Game.Text(show, "playerHandValueText"));
+        Assert.Equal("20", Game.Text(show, "dealerHandValueText"));
+        Assert.Equal("賭け金が返金されました", Game.Text(show, "ClearText1"));
+        Assert.Equal("100円", Game.Text(show, "ClearText2"));
         Assert.Equal(1000, PlayerPrefs.GetInt("Point1"));
     }
 
@@ -124,9 +124,9 @@ public class Play7Tests
 
         string show = Game.Do("wait 5", "click hitButton", "wait 0.5", "show");
         Assert.Equal(3, Cards(true).Length);
-        Assert.Equal("21", Value(show, "playerHandValueText"));
-        Assert.Equal("18", Value(show, "dealerHandValueText"));
-        Assert.Equal("2000円", Value(show, "ClearText2"));
+        Assert.Equal("21", Game.Text(show, "playerHandValueText"));
+        Assert.Equal("18", Game.Text(show, "dealerHandValueText"));
+        Assert.Equal("2000円", Game.Text(show, "ClearText2"));
         Assert.Equal(2000, PlayerPrefs.GetInt("Point1"));
         Assert.Equal(2000f, PlayerPrefs.GetFloat("BestTime7"));
         Assert.Equal(1, PlayerPrefs.GetInt("Mission7"));
@@ -141,7 +141,7 @@ public class Play7Tests
 
         string show = Round(21, "click splitButton", "wait 0.5", "show");
         Assert.Equal(new[] { "ダイヤ１１" }, Cards(true));
-        Assert.Equal("10", Value(show, "playerHandValueText"));
+        Assert.Equal("10", Game.Text(show, "playerHandValueText"));
         Assert.Equal(800, PlayerPrefs.GetInt("Point1"));
         Assert.Equal("200", Bet());
     }
@@ -170,8 +170,4 @@ public class Play7Tests
     }
 
     static string Bet() => Object.FindObjectOfType<Play_7>().currentBetText.text;
-
-    static string Value(string show, string name) => Game.Line(show, name)?.Split('"')[1];
-
-    static bool Sound(int index) => Object.FindObjectOfType<SE_1>().GetComponents<AudioSource>()[index].isPlaying;
 }

@@ -54,9 +54,9 @@ public class Play8Tests
         Assert.Contains("localScale (1.3, 1.3, 1.3)", Game.Do("click zoomInButton", "wait 0.2", "show mapRect"));
         Game.Do("click zoomInButton", "wait 0.2", "click zoomInButton", "wait 0.2", "click zoomInButton", "wait 0.2", "click zoomInButton", "wait 0.2");
         Assert.Contains("localScale (3.71, 3.71, 3.71)", Game.Do("show mapRect"));
-        Assert.False(Sound(6));
+        Assert.False(Game.Sound(6));
         Assert.Contains("localScale (3.71, 3.71, 3.71)", Game.Do("click zoomInButton", "wait 0.2", "show mapRect"));
-        Assert.True(Sound(6));
+        Assert.True(Game.Sound(6));
 
         Game.Do("drag 50 0");
         Assert.True(Map().anchoredPosition.x > 0);
@@ -128,11 +128,11 @@ public class Play8Tests
         Game.Do("click Mission800");
         Assert.Equal(1000, PlayerPrefs.GetInt("Point1"));
         Assert.Equal(1, PlayerPrefs.GetInt("Mission800"));
-        Assert.True(Sound(8));
-        Assert.False(Sound(6));
+        Assert.True(Game.Sound(8));
+        Assert.False(Game.Sound(6));
         Game.Do("click Mission800");
         Assert.Equal(1000, PlayerPrefs.GetInt("Point1"));
-        Assert.True(Sound(6));
+        Assert.True(Game.Sound(6));
 
         // Back at the title and in again, the mission stays paid.
         Game.Do("click MenuON", "click RETURN", "wait 1", "click Play8", "wait 1", "click Mission800");
@@ -178,9 +178,7 @@ public class Play8Tests
     }
 
     static string[] Choices(string show) =>
-        Enumerable.Range(0, 4).Select(i => Game.Line(show, "buttonTexts[" + i + "]").Split('"')[1]).ToArray();
-
-    static bool Sound(int index) => UnityEngine.Object.FindObjectOfType<SE_1>().GetComponents<AudioSource>()[index].isPlaying;
+        Enumerable.Range(0, 4).Select(i => Game.Text(show, "buttonTexts[" + i + "]")).ToArray();
 
     static RectTransform Map() => UnityEngine.Object.FindObjectOfType<Play_8>().mapRect;
 }

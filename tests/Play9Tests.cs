@@ -116,12 +116,6 @@ public class Play9Tests
         Random.InitState(seed);
         Tap();
         string show = Game.Do("wait 1.5", "show");
-        return (Shown(show, "resultText1"), Shown(show, "resultText2"));
-    }
-
-    static string Shown(string show, string name)
-    {
-        string line = Game.Line(show, name);
-        return line.Substring(line.IndexOf('"') + 1).TrimEnd('"');
+        return (Game.Text(show, "resultText1"), Game.Text(show, "resultText2"));
     }
 }

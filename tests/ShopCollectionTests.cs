@@ -16,9 +16,8 @@ public class ShopCollectionTests
         Assert.Equal("  Puck[0] [HeartPack]", Game.Line(show, "Puck[0]"));
 
         Assert.Equal(show, Game.Do("click Puck[0]", "wait 0.3", "show"));
-        AudioSource[] sounds = Object.FindObjectOfType<SE_1>().GetComponents<AudioSource>();
-        Assert.True(sounds[6].isPlaying);
-        Assert.False(sounds[8].isPlaying);
+        Assert.True(Game.Sound(6));
+        Assert.False(Game.Sound(8));
         Assert.False(PlayerPrefs.HasKey("Point1"));
         Assert.DoesNotContain("Heart", Game.Do("prefs"));
     }
