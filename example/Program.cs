@@ -78,7 +78,7 @@ public static class Program
     /// <summary>The first object, from a target up through its parents, that handles the event gets it.</summary>
     static string Pointer(string verb, string target)
     {
-        foreach (GameObject candidate in Engine.AllObjects().Where(Engine.IsLive).Where(go => Matches(go, target)))
+        foreach (GameObject candidate in Engine.LiveObjects().Where(go => Matches(go, target)))
             for (Transform t = candidate.transform; t != null; t = t.parent)
                 if (Handle(t.gameObject, verb)) return "";
         return "nothing to " + verb + ": " + target + "\n";
@@ -151,7 +151,7 @@ public static class Program
     static string Show()
     {
         var text = new StringBuilder("scene " + Engine.SceneName + "\n");
-        foreach (GameObject go in Engine.AllObjects().Where(Engine.IsLive))
+        foreach (GameObject go in Engine.LiveObjects())
         {
             Color? color = ColorOf(go);
             if (color == null) continue;

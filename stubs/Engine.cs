@@ -95,7 +95,8 @@ namespace UnityEngine
         static IEnumerable<GameObject> Tree(GameObject go) =>
             new[] { go }.Concat(go.transform.children.ToList().SelectMany(c => Tree(c.gameObject)));
 
-        internal static IEnumerable<GameObject> LiveObjects() => AllObjects().Where(IsLive);
+        /// <summary>The active objects of the loaded scenes, in hierarchy order.</summary>
+        public static IEnumerable<GameObject> LiveObjects() => AllObjects().Where(IsLive);
 
         public static bool IsLive(GameObject go)
         {
