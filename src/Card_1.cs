@@ -138,7 +138,13 @@ public class Card_1 : MonoBehaviour, IPointerEnterHandler, IPointerExitHandler, 
   }
   IEnumerator PlayCardWithDelay()
   {
+    // markName and numberPart are shared with hover and other clicks, so this card's values are
+    // put back after the wait.
+    string mark = markName;
+    string number = numberPart;
     yield return new WaitForSeconds(0.1f);
+    markName = mark;
+    numberPart = number;
     GenerateCard();
   }
   void GenerateCard()

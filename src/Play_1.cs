@@ -225,8 +225,7 @@ void Start()
     }
     UI_1 UI_1_instance = FindObjectOfType<UI_1>();
     UI_1.ClearAnimationON1();
-    // PlayerPrefs returns 0 for a missing key, so no time is below it and the first best time is
-    // never stored.
+    // UI_1 seeds BestTime1 with 99.99 on the first run, so the first clear below it is stored.
     if(ElapsedTime1 < PlayerPrefs.GetFloat("BestTime1"))
     {
       PlayerPrefs.SetFloat("BestTime1", ElapsedTime1);

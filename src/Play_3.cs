@@ -352,8 +352,8 @@ public class Play_3 : MonoBehaviour
     public void Replay()
     {
         SE_1.PlaySE(2);
-        // Always reloads scene 3, whatever range was played.
-        UI_1.Scene1 = 3;
+        // Reloads the range that was played: scene code 3 for 25, 4 for 100.
+        UI_1.Scene1 = challenge1 == 100 ? 4 : 3;
         UI_1.ToggleSceneChange(true, 0.25f);
     }
 }

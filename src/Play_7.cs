@@ -481,6 +481,12 @@ public class Play_7 : MonoBehaviour
         {
             return;
         }
+        // The extra stake must be covered by the saved points, as PlaceBet requires.
+        if (currentBet > PlayerPrefs.GetInt("Point1"))
+        {
+            SE_1.PlaySE(6);
+            return;
+        }
 
         if (!UI_1.Button1)
         {
@@ -516,6 +522,11 @@ public class Play_7 : MonoBehaviour
     {
         if (!isPlayerTurn)
         {
+            return;
+        }
+        if (currentBet > PlayerPrefs.GetInt("Point1"))
+        {
+            SE_1.PlaySE(6);
             return;
         }
         if (!UI_1.Button1)

@@ -117,6 +117,11 @@ public class Play_9 : MonoBehaviour
     /// </summary>
     public void OnButtonClick1()
     {
+        // Once the life has ended, further taps and held repeats add no years.
+        if (isProcessing)
+        {
+            return;
+        }
         clickCount++;
         // The counter shows the new age before the roll, so the death screen and the counter show
         // the same age.
@@ -1322,6 +1327,7 @@ public class Play_9 : MonoBehaviour
     /// </summary>
     private void OnButtonClick2()
     {
+        isProcessing = true;
         SE_1.PlaySE(24);
 
         // The smallest slice comes first, so the first match is the fifth-ranked cause and the

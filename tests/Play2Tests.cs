@@ -45,10 +45,12 @@ public class Play2Tests
         Assert.Equal(1, Play_2.Turn);
 
         string card = hand.First(Legal);
-        Game.Do("click " + card);
+        string hovered = hand.First(f => Suit(f) != Suit(card) && f.Substring(Suit(f).Length) != card.Substring(Suit(card).Length));
+        Game.Do("click " + card, "enter " + hovered);
         Assert.Equal(new[] { pile }, Faces("CardPrefab0(Clone)"));
         Game.Do("wait 0.1");
         Assert.Equal(new[] { pile, card }, Faces("CardPrefab0(Clone)"));
+        Assert.Equal(card, Play_2.lastPlayedCardMark + Play_2.lastPlayedCardNumber);
         Assert.Equal(6, Hand().Length);
         Assert.Equal(2, Play_2.Turn);
         Game.Do("wait 1.2");

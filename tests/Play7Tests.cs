@@ -133,6 +133,20 @@ public class Play7Tests
     }
 
     [Fact]
+    public void DoubleDownAndSplitAreRefusedWhenThePointsLeftDoNotCoverTheBet()
+    {
+        OpenWithPoints(21);
+        for (int i = 0; i < 5; i++) Game.Do("click increaseBetButton", "wait 0.2");
+        Game.Do("click placeBetButton", "wait 0.5", "click doubleDownButton", "wait 0.1");
+        Assert.True(Game.Sound(6));
+        Game.Do("click splitButton", "wait 0.5");
+        Assert.Equal(400, PlayerPrefs.GetInt("Point1"));
+        Assert.Equal("600", Bet());
+        Assert.Equal(2, Cards(true).Length);
+        Assert.Single(Cards(false));
+    }
+
+    [Fact]
     public void SplitWorksOnlyOnTwoCardsOfEqualValue()
     {
         Round(1, "click splitButton", "wait 0.5");

@@ -33,7 +33,7 @@ public class Play9Tests
         Open();
         Game.Do("click OnButtonClick1", "click OnButtonClick1", "down OnButtonClick1", "wait 2", "up OnButtonClick1");
         int first = Tap();
-        string show = Game.Do("show");
+        string show = Game.Do("click OnButtonClick1", "show");
         Assert.Matches("resultText1 \"" + first + "歳 原因 第[一二三四五]位\"", show);
         Assert.Matches("resultText2 \".+で人生を終えた\"", show);
         Assert.Contains("clickCountText \"" + first + "\"", show);
