@@ -16,12 +16,12 @@ public class Play2Tests
             Assert.Equal(Enumerable.Repeat("Back", 7), Faces(seat));
         string pile = Faces("CardPrefab0(Clone)").Single();
         Assert.Contains("ColorsPlace1 [" + Suit(pile) + "]", show);
-        Assert.Contains("Text2 \"" + pile.Substring(Suit(pile).Length) + "\"", show);
+        Assert.Contains("Text2 \"" + Number(pile) + "\"", show);
 
         string card = Hand()[0];
         show = Game.Do("enter " + card, "show");
         Assert.Contains("SelectedColor1 [" + Suit(card) + "]", show);
-        Assert.Contains("Text1 \"" + card.Substring(Suit(card).Length) + "\"", show);
+        Assert.Contains("Text1 \"" + Number(card) + "\"", show);
 
         Game.Do("exit " + card, "click GameStart", "wait 0.5");
         for (int win = 1; win <= 3; win++)
@@ -45,7 +45,7 @@ public class Play2Tests
         Assert.Equal(1, Play_2.Turn);
 
         string card = hand.First(Legal);
-        string hovered = hand.First(f => Suit(f) != Suit(card) && f.Substring(Suit(f).Length) != card.Substring(Suit(card).Length));
+        string hovered = hand.First(f => Suit(f) != Suit(card) && Number(f) != Number(card));
         Game.Do("click " + card, "enter " + hovered);
         Assert.Equal(new[] { pile }, Faces("CardPrefab0(Clone)"));
         Game.Do("wait 0.1");
@@ -151,6 +151,8 @@ public class Play2Tests
 
     static string Suit(string face) => Regex.Match(face, @"^(.+?)(\d+|A|B)$").Groups[1].Value;
 
+    static string Number(string face) => face.Substring(Suit(face).Length);
+
     static int Count(int seat) => new[] { Play_2.HandCount2, Play_2.HandCount3, Play_2.HandCount4 }[seat - 2];
 
     static string Placing() => Game.Text(Game.Do("show"), "ClearText2");
@@ -160,7 +162,7 @@ public class Play2Tests
     {
         string suit = Suit(face);
         return new[] { suit, Play_2.lastPlayedCardMark }.Contains("ジョーカー")
-            || suit == Play_2.lastPlayedCardMark || face.Substring(suit.Length) == Play_2.lastPlayedCardNumber;
+            || suit == Play_2.lastPlayedCardMark || Number(face) == Play_2.lastPlayedCardNumber;
     }
 
     /// <summary>Waits until the human may act again or the game is over.</summary>
