@@ -158,7 +158,7 @@ void Start()
     buttonFlipped1[index] = true;
     UI_1.Button1 = true;
   }
-  System.Collections.IEnumerator ShowCardAfterDelay(int index)
+  IEnumerator ShowCardAfterDelay(int index)
   {
     yield return new WaitForSeconds(0.05f);
     button1[index].GetComponent<Image>().sprite = assignedSprites1[index];

@@ -31,14 +31,14 @@ public class SE_1 : MonoBehaviour
             Instance.audioSources[index].Play();
         }
     }
-    public static void StopBGM(int index)
+    public static void StopSE(int index)
     {
         Instance.audioSources[index].Stop();
     }
     /// <summary>
-    /// Stops every effect source on the object even though the name refers to BGM.
+    /// Stops every effect source on the object.
     /// </summary>
-    public static void StopAllBGM()
+    public static void StopAllSE()
     {
         foreach (var audioSource in Instance.audioSources)
         {

@@ -408,7 +408,7 @@ public class UI_1 : MonoBehaviour
         Instance.StartCoroutine(Instance.FadeInClear(Instance.Clear1, SceneChangeTime1));
     }
 
-    private System.Collections.IEnumerator FadeInClear(GameObject targetObject, float duration)
+    private IEnumerator FadeInClear(GameObject targetObject, float duration)
     {
         var canvasGroup = targetObject.GetComponent<CanvasGroup>();
         if (canvasGroup == null)
@@ -449,7 +449,7 @@ public class UI_1 : MonoBehaviour
         StartCoroutine(DelayedFullScreen());
     }
 
-    private System.Collections.IEnumerator DelayedFullScreen()
+    private IEnumerator DelayedFullScreen()
     {
         // 先に効果音を鳴らす
         SE_1.PlaySE(5);
@@ -469,7 +469,7 @@ public class UI_1 : MonoBehaviour
         }
     }
 
-    /////Mission10
+    /////Mission600
     public void Point(int amount)
     {
         // Point totals are kept in PlayerPrefs and saved immediately, so they survive a restart.
@@ -479,10 +479,10 @@ public class UI_1 : MonoBehaviour
         PlayerPrefs.Save();
 
         // Mission600の達成を確認
-        CheckMission10(currentPoints);
+        CheckMission600(currentPoints);
     }
 
-    private void CheckMission10(int currentPoints)
+    private void CheckMission600(int currentPoints)
     {
         // ポイントが10000以上で、Mission600が未達成の場合
         if (currentPoints >= 10000 && PlayerPrefs.GetInt("Mission600", 0) != 1)
