@@ -36,7 +36,7 @@ public class Play_5 : MonoBehaviour
 
     private List<Sprite> availableSprites;
     private int basketTotal = 0; // かごの合計金額
-    private int correctCount = 0; //クリア数チェック
+    private int answerCount = 0; //解答数チェック
     /// <summary>
     /// Every submitted basket counts toward this, whether it was right or wrong.
     /// </summary>
@@ -316,22 +316,22 @@ AssignRandomSprites(); // 賞味期限の絵柄のチェンジ
             {
                 var sticker = discountStickers[i];
                 sticker.SetActive(true);
-                var spriteRenderer = sticker.GetComponent<Image>();
-                if (spriteRenderer != null)
+                var stickerImage = sticker.GetComponent<Image>();
+                if (stickerImage != null)
                 {
                     switch (discountType)
                     {
                         case "HalfPrice":
-                            spriteRenderer.sprite = halfPriceSticker;
+                            stickerImage.sprite = halfPriceSticker;
                             break;
                         case "TenPercentOff":
-                            spriteRenderer.sprite = tenPercentSticker;
+                            stickerImage.sprite = tenPercentSticker;
                             break;
                         case "TwentyPercentOff":
-                            spriteRenderer.sprite = twentyPercentSticker;
+                            stickerImage.sprite = twentyPercentSticker;
                             break;
                         case "ThirtyPercentOff":
-                            spriteRenderer.sprite = thirtyPercentSticker;
+                            stickerImage.sprite = thirtyPercentSticker;
                             break;
                     }
                 }
@@ -479,11 +479,11 @@ if (!UI_1.Button1)
         UI_1.Button1 = false;
 
             // Counted before judging, so a wrong basket also uses up one of the 6 rounds.
-            correctCount++;
+            answerCount++;
 
             if (basketTotal == setAmount)
             {
-                if (correctCount >= totalQuestions)
+                if (answerCount >= totalQuestions)
                 {
                     EndGame();
                 }
@@ -522,7 +522,7 @@ if (!UI_1.Button1)
     public void Incorrect()
     {
         // The sixth answer ends the game even when it was wrong.
-        if (correctCount >= totalQuestions)
+        if (answerCount >= totalQuestions)
         {
             EndGame();
             return;
@@ -579,7 +579,7 @@ if (!UI_1.Button1)
         UpdateBasketUI();
       // ステージのテキスト更新
 
-        StageCount1.text = "問題数" + "\n" + (correctCount + 1).ToString() + " / " + totalQuestions.ToString();
+        StageCount1.text = "問題数" + "\n" + (answerCount + 1).ToString() + " / " + totalQuestions.ToString();
         SE_1.PlaySE(19);
     }
     void EndGame() // クリア処理
@@ -607,14 +607,14 @@ if (!UI_1.Button1)
                     {
                         UI_1.ClearAnimationON2();
                         CanvasUI.ClearObject1.GetComponent<Image>().sprite = Image_1.ClearTime10[1];
-                        CanvasUI.Point(correctCount*10);
+                        CanvasUI.Point(answerCount*10);
                     }
             else if (ElapsedTime1 < 30.0f)
                     {
                         UI_1.ClearAnimationON1();
 
                         CanvasUI.ClearObject1.GetComponent<Image>().sprite = Image_1.ClearTime10[0];
-                        CanvasUI.Point(correctCount*10*3);
+                        CanvasUI.Point(answerCount*10*3);
 
                         // Mission5すでに達成しているかチェック
                         if (PlayerPrefs.GetInt("Mission5", 0) != 1)
@@ -629,7 +629,7 @@ if (!UI_1.Button1)
                         UI_1.ClearAnimationON1();
 
                         CanvasUI.ClearObject1.GetComponent<Image>().sprite = Image_1.ClearTime10[1];
-                        CanvasUI.Point(correctCount*10*2);
+                        CanvasUI.Point(answerCount*10*2);
                     }
         }
         else if (UI_1.Scene1 == 6)
@@ -643,14 +643,14 @@ if (!UI_1.Button1)
             {
                 UI_1.ClearAnimationON2();
                 CanvasUI.ClearObject1.GetComponent<Image>().sprite = Image_1.ClearTime10[1];
-                CanvasUI.Point(correctCount * 10 * 4);
+                CanvasUI.Point(answerCount * 10 * 4);
             }
             else if (ElapsedTime1 < 60.0f)
             {
                 UI_1.ClearAnimationON1();
 
                 CanvasUI.ClearObject1.GetComponent<Image>().sprite = Image_1.ClearTime10[0];
-                CanvasUI.Point(correctCount * 10 * 6);
+                CanvasUI.Point(answerCount * 10 * 6);
 
                 // Mission6すでに達成しているかチェック
                 if (PlayerPrefs.GetInt("Mission6", 0) != 1)
@@ -665,7 +665,7 @@ if (!UI_1.Button1)
                 UI_1.ClearAnimationON1();
 
                 CanvasUI.ClearObject1.GetComponent<Image>().sprite = Image_1.ClearTime10[1];
-                CanvasUI.Point(correctCount * 10 * 5);
+                CanvasUI.Point(answerCount * 10 * 5);
             }
         }
 

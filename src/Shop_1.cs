@@ -158,7 +158,7 @@ public class Shop_1 : MonoBehaviour
 
     IEnumerator GachaProcess(string suit, Sprite[] cardArray)
     {
-        AddMoney();
+        SpendMoney();
         // 0 to 99, so a 1-in-100 chance of a joker replaces the pack's suit. Joker draws skip the
         // suit-set mission checks.
         int randomValue = Random.Range(0, 100);
@@ -340,7 +340,7 @@ public class Shop_1 : MonoBehaviour
         isPackOpened = true;
     }
 
-    public void AddMoney()
+    public void SpendMoney()
     {
         // Subtracts the current price, half of 150 during a sale, and saves at once.
         PlayerPrefs.SetInt("Point1", PlayerPrefs.GetInt("Point1") - originalPrice);
