@@ -29,9 +29,9 @@ public class Play_7 : MonoBehaviour
 
     private bool isProcessing = false;
     private bool isButtonPressed = false;
-    private float pressStartTime = 0f;
+    private float pressHeldTime = 0f;
     private float clickInterval = 0.35f;
-    private bool Fixed = false;
+    private bool isIncreasing = false;
 
     private List<Card> playerHand = new List<Card>();
     private List<Card> opponentHand = new List<Card>();
@@ -171,13 +171,13 @@ public class Play_7 : MonoBehaviour
     {
         if (isButtonPressed)
         {
-            pressStartTime += Time.deltaTime;
+            pressHeldTime += Time.deltaTime;
 
             // The first repeat comes after holding for 0.35 s, and after that every 0.13 s until
             // release resets the delay.
-            if (pressStartTime >= clickInterval)
+            if (pressHeldTime >= clickInterval)
             {
-                if (Fixed)
+                if (isIncreasing)
                 {
                     IncreaseBet();
                 }
@@ -185,7 +185,7 @@ public class Play_7 : MonoBehaviour
                 {
                     DecreaseBet();
                 }
-                pressStartTime = 0f;
+                pressHeldTime = 0f;
                 clickInterval = 0.13f;
             }
         }
@@ -193,20 +193,20 @@ public class Play_7 : MonoBehaviour
 
     public void OnButtonPressDown1()
     {
-        Fixed = true;
+        isIncreasing = true;
         isButtonPressed = true;
     }
 
     public void OnButtonPressDown2()
     {
-        Fixed = false;
+        isIncreasing = false;
         isButtonPressed = true;
     }
 
     public void OnButtonPressUp()
     {
         isButtonPressed = false;
-        pressStartTime = 0f;
+        pressHeldTime = 0f;
         clickInterval = 0.35f;
     }
 
@@ -549,7 +549,6 @@ public class Play_7 : MonoBehaviour
 
         // Only the second card's data and object are removed. Child index 1 matches playerHand[1]
         // because cards are created in the order they are dealt.
-        Card movedCard = playerHand[1];
         playerHand.RemoveAt(1);
 
         GameObject cardObject = playerHandArea.transform.GetChild(1).gameObject;

@@ -33,7 +33,7 @@ public class Play_9 : MonoBehaviour
     /// Scale that stretches the five cause weights so they add up to maxRandomValue2. It is
     /// recomputed in every death branch.
     /// </summary>
-    private float X;
+    private float weightScale;
 
     /// <summary>
     /// Every roll draws from 0 to 999999, so a threshold of N means an N-in-a-million chance that
@@ -49,10 +49,9 @@ public class Play_9 : MonoBehaviour
     private bool isProcessing = false;
     private bool isButtonPressed = false;
     /// <summary>
-    /// Seconds the button has been held since the last press or auto-repeat. It is a duration, not
-    /// a start time.
+    /// Seconds the button has been held since the last press or auto-repeat.
     /// </summary>
-    private float pressStartTime = 0f;
+    private float pressHeldTime = 0f;
     /// <summary>
     /// Hold delay before the first auto-repeat. Update drops it to 0.15 after each repeat, and
     /// OnButtonPressUp restores 0.35.
@@ -70,7 +69,7 @@ public class Play_9 : MonoBehaviour
 
         // 初期設定
         clickCountText.text = "";
-        // Hidden until a roll ends the life; OnButtonClick2 shows it.
+        // Hidden until a roll ends the life; ShowDeathResult shows it.
         resultObject1.SetActive(false);
         UI_1.ToggleSceneChange(false, UI_1.SceneChangeTime1);
     }
@@ -112,7 +111,7 @@ public class Play_9 : MonoBehaviour
 
     /// <summary>
     /// One year of life. Raises the age and then rolls once. Below the band threshold the life ends
-    /// through OnButtonClick2; otherwise only a survival sound plays. Called from the button and
+    /// through ShowDeathResult; otherwise only a survival sound plays. Called from the button and
     /// from Update while held.
     /// </summary>
     public void OnButtonClick1()
@@ -128,7 +127,7 @@ public class Play_9 : MonoBehaviour
         clickCountText.text = $"{clickCount}";
 
         // Unity's int Range excludes the max, giving 0 to 999999. The same value decides both the
-        // cause here and the rank label in OnButtonClick2.
+        // cause here and the rank label in ShowDeathResult.
         randomValue = UnityEngine.Random.Range(0, maxRandomValue1);
 
         // Each branch covers one age band with its own threshold and five cause weights, listed
@@ -147,19 +146,19 @@ public class Play_9 : MonoBehaviour
                 result4 = 258;
                 result5 = 638;
 
-                // maxRandomValue2 is int but the weights are float, so this is float division.
-                // Here the weights sum to 1124, so X is 1 and the cumulative slices end at 60,
+                // maxRandomValue2 is int but the weights are float, so this is float division. Here
+                // the weights sum to 1124, so weightScale is 1 and the cumulative slices end at 60,
                 // 129, 228, 486 and 1124.
-                X = maxRandomValue2 / (result1 + result2 + result3 + result4 + result5);
+                weightScale = maxRandomValue2 / (result1 + result2 + result3 + result4 + result5);
 
-                result1 = result1 * X;
-                result2 = result2 * X;
-                result3 = result3 * X;
-                result4 = result4 * X;
-                result5 = result5 * X;
+                result1 = result1 * weightScale;
+                result2 = result2 * weightScale;
+                result3 = result3 * weightScale;
+                result4 = result4 * weightScale;
+                result5 = result5 * weightScale;
 
                 // Cumulative comparison: each cause owns the slice of [0, maxRandomValue2) after
-                // the previous ones. This list order must match the rank order in OnButtonClick2.
+                // the previous ones. This list order must match the rank order in ShowDeathResult.
                 if (randomValue < result1)
                 {
                     resultText3 = "乳幼児突然死症候群";
@@ -187,21 +186,21 @@ public class Play_9 : MonoBehaviour
                     // just short.
                     resultText3 = "珍しい原因";
                 }
-                // Must follow the assignments above, since OnButtonClick2 reads result1–result5
+                // Must follow the assignments above, since ShowDeathResult reads result1–result5
                 // and resultText3 as left here.
-                OnButtonClick2();
+                ShowDeathResult();
             }
             else
             {
                 // Survival: nothing changes beyond the age; only a sound plays.
-                UpdateClickCountText();
+                PlaySurvivalSE();
             }
 
         }
         else if (1 <= clickCount && clickCount <= 4)
         {
-            // Ages 1–4: 88 in a million. The weights also sum to 88, so X is 1 and they are used
-            // as they are.
+            // Ages 1–4: 88 in a million. The weights also sum to 88, so weightScale is 1 and they
+            // are used as they are.
             maxRandomValue2 = 88;
 
             if (randomValue < maxRandomValue2)
@@ -212,13 +211,13 @@ public class Play_9 : MonoBehaviour
                 result4 = 17;
                 result5 = 44;
 
-                X = maxRandomValue2 / (result1 + result2 + result3 + result4 + result5);
+                weightScale = maxRandomValue2 / (result1 + result2 + result3 + result4 + result5);
 
-                result1 = result1 * X;
-                result2 = result2 * X;
-                result3 = result3 * X;
-                result4 = result4 * X;
-                result5 = result5 * X;
+                result1 = result1 * weightScale;
+                result2 = result2 * weightScale;
+                result3 = result3 * weightScale;
+                result4 = result4 * weightScale;
+                result5 = result5 * weightScale;
 
                 if (randomValue < result1)
                 {
@@ -244,18 +243,18 @@ public class Play_9 : MonoBehaviour
                 {
                     resultText3 = "珍しい原因";
                 }
-                OnButtonClick2();
+                ShowDeathResult();
             }
             else
             {
-                UpdateClickCountText();
+                PlaySurvivalSE();
             }
 
         }
         else if (5 <= clickCount && clickCount <= 9)
         {
-            // Ages 5–9: 72 in a million. The weights sum to 41, so X ≈ 1.756 and the first cause
-            // covers randomValue 0 to 5 (below 5.27).
+            // Ages 5–9: 72 in a million. The weights sum to 41, so weightScale ≈ 1.756 and the
+            // first cause covers randomValue 0 to 5 (below 5.27).
             maxRandomValue2 = 72;
 
             if (randomValue < maxRandomValue2)
@@ -266,13 +265,13 @@ public class Play_9 : MonoBehaviour
                 result4 = 9;
                 result5 = 17;
 
-                X = maxRandomValue2 / (result1 + result2 + result3 + result4 + result5);
+                weightScale = maxRandomValue2 / (result1 + result2 + result3 + result4 + result5);
 
-                result1 = result1 * X;
-                result2 = result2 * X;
-                result3 = result3 * X;
-                result4 = result4 * X;
-                result5 = result5 * X;
+                result1 = result1 * weightScale;
+                result2 = result2 * weightScale;
+                result3 = result3 * weightScale;
+                result4 = result4 * weightScale;
+                result5 = result5 * weightScale;
 
                 if (randomValue < result1)
                 {
@@ -298,17 +297,17 @@ public class Play_9 : MonoBehaviour
                 {
                     resultText3 = "珍しい原因";
                 }
-                OnButtonClick2();
+                ShowDeathResult();
             }
             else
             {
-                UpdateClickCountText();
+                PlaySurvivalSE();
             }
 
         }
         else if (10 <= clickCount && clickCount <= 14)
         {
-            // Ages 10–14: 91 in a million. The weights sum to 61, so X ≈ 1.492.
+            // Ages 10–14: 91 in a million. The weights sum to 61, so weightScale ≈ 1.492.
             maxRandomValue2 = 91;
 
             if (randomValue < maxRandomValue2)
@@ -319,13 +318,13 @@ public class Play_9 : MonoBehaviour
                 result4 = 16;
                 result5 = 23;
 
-                X = maxRandomValue2 / (result1 + result2 + result3 + result4 + result5);
+                weightScale = maxRandomValue2 / (result1 + result2 + result3 + result4 + result5);
 
-                result1 = result1 * X;
-                result2 = result2 * X;
-                result3 = result3 * X;
-                result4 = result4 * X;
-                result5 = result5 * X;
+                result1 = result1 * weightScale;
+                result2 = result2 * weightScale;
+                result3 = result3 * weightScale;
+                result4 = result4 * weightScale;
+                result5 = result5 * weightScale;
 
                 if (randomValue < result1)
                 {
@@ -351,17 +350,17 @@ public class Play_9 : MonoBehaviour
                 {
                     resultText3 = "珍しい原因";
                 }
-                OnButtonClick2();
+                ShowDeathResult();
             }
             else
             {
-                UpdateClickCountText();
+                PlaySurvivalSE();
             }
 
         }
         else if (15 <= clickCount && clickCount <= 19)
         {
-            // Ages 15–19: 241 in a million. The weights sum to 189, so X ≈ 1.275.
+            // Ages 15–19: 241 in a million. The weights sum to 189, so weightScale ≈ 1.275.
             maxRandomValue2 = 241;
 
             if (randomValue < maxRandomValue2)
@@ -372,13 +371,13 @@ public class Play_9 : MonoBehaviour
                 result4 = 32;
                 result5 = 121;
 
-                X = maxRandomValue2 / (result1 + result2 + result3 + result4 + result5);
+                weightScale = maxRandomValue2 / (result1 + result2 + result3 + result4 + result5);
 
-                result1 = result1 * X;
-                result2 = result2 * X;
-                result3 = result3 * X;
-                result4 = result4 * X;
-                result5 = result5 * X;
+                result1 = result1 * weightScale;
+                result2 = result2 * weightScale;
+                result3 = result3 * weightScale;
+                result4 = result4 * weightScale;
+                result5 = result5 * weightScale;
 
                 if (randomValue < result1)
                 {
@@ -404,17 +403,17 @@ public class Play_9 : MonoBehaviour
                 {
                     resultText3 = "珍しい原因";
                 }
-                OnButtonClick2();
+                ShowDeathResult();
             }
             else
             {
-                UpdateClickCountText();
+                PlaySurvivalSE();
             }
 
         }
         else if (20 <= clickCount && clickCount <= 24)
         {
-            // Ages 20–24: 376 in a million. The weights sum to 301, so X ≈ 1.249.
+            // Ages 20–24: 376 in a million. The weights sum to 301, so weightScale ≈ 1.249.
             maxRandomValue2 = 376;
 
             if (randomValue < maxRandomValue2)
@@ -425,13 +424,13 @@ public class Play_9 : MonoBehaviour
                 result4 = 45;
                 result5 = 207;
 
-                X = maxRandomValue2 / (result1 + result2 + result3 + result4 + result5);
+                weightScale = maxRandomValue2 / (result1 + result2 + result3 + result4 + result5);
 
-                result1 = result1 * X;
-                result2 = result2 * X;
-                result3 = result3 * X;
-                result4 = result4 * X;
-                result5 = result5 * X;
+                result1 = result1 * weightScale;
+                result2 = result2 * weightScale;
+                result3 = result3 * weightScale;
+                result4 = result4 * weightScale;
+                result5 = result5 * weightScale;
 
                 if (randomValue < result1)
                 {
@@ -457,17 +456,17 @@ public class Play_9 : MonoBehaviour
                 {
                     resultText3 = "珍しい原因";
                 }
-                OnButtonClick2();
+                ShowDeathResult();
             }
             else
             {
-                UpdateClickCountText();
+                PlaySurvivalSE();
             }
 
         }
         else if (25 <= clickCount && clickCount <= 29)
         {
-            // Ages 25–29: 394 in a million. The weights sum to 303, so X ≈ 1.300.
+            // Ages 25–29: 394 in a million. The weights sum to 303, so weightScale ≈ 1.300.
             maxRandomValue2 = 394;
 
             if (randomValue < maxRandomValue2)
@@ -478,13 +477,13 @@ public class Play_9 : MonoBehaviour
                 result4 = 38;
                 result5 = 203;
 
-                X = maxRandomValue2 / (result1 + result2 + result3 + result4 + result5);
+                weightScale = maxRandomValue2 / (result1 + result2 + result3 + result4 + result5);
 
-                result1 = result1 * X;
-                result2 = result2 * X;
-                result3 = result3 * X;
-                result4 = result4 * X;
-                result5 = result5 * X;
+                result1 = result1 * weightScale;
+                result2 = result2 * weightScale;
+                result3 = result3 * weightScale;
+                result4 = result4 * weightScale;
+                result5 = result5 * weightScale;
 
                 if (randomValue < result1)
                 {
@@ -510,19 +509,19 @@ public class Play_9 : MonoBehaviour
                 {
                     resultText3 = "珍しい原因";
                 }
-                OnButtonClick2();
+                ShowDeathResult();
             }
             else
             {
-                UpdateClickCountText();
+                PlaySurvivalSE();
             }
 
         }
         else if (30 <= clickCount && clickCount <= 34)
         {
-            // Ages 30–34: 474 in a million. The weights sum to 356, so X ≈ 1.331. The second and
-            // third weights tie at 34, so only list order decides which rank each cause is shown
-            // as.
+            // Ages 30–34: 474 in a million. The weights sum to 356, so weightScale ≈ 1.331. The
+            // second and third weights tie at 34, so only list order decides which rank each cause
+            // is shown as.
             maxRandomValue2 = 474;
 
             if (randomValue < maxRandomValue2)
@@ -533,13 +532,13 @@ public class Play_9 : MonoBehaviour
                 result4 = 73;
                 result5 = 198;
 
-                X = maxRandomValue2 / (result1 + result2 + result3 + result4 + result5);
+                weightScale = maxRandomValue2 / (result1 + result2 + result3 + result4 + result5);
 
-                result1 = result1 * X;
-                result2 = result2 * X;
-                result3 = result3 * X;
-                result4 = result4 * X;
-                result5 = result5 * X;
+                result1 = result1 * weightScale;
+                result2 = result2 * weightScale;
+                result3 = result3 * weightScale;
+                result4 = result4 * weightScale;
+                result5 = result5 * weightScale;
 
                 if (randomValue < result1)
                 {
@@ -565,18 +564,18 @@ public class Play_9 : MonoBehaviour
                 {
                     resultText3 = "珍しい原因";
                 }
-                OnButtonClick2();
+                ShowDeathResult();
             }
             else
             {
-                UpdateClickCountText();
+                PlaySurvivalSE();
             }
 
         }
         else if (35 <= clickCount && clickCount <= 39)
         {
-            // Ages 35–39: 656 in a million. The weights sum to 476, so X ≈ 1.378. The first two
-            // weights tie at 41.
+            // Ages 35–39: 656 in a million. The weights sum to 476, so weightScale ≈ 1.378. The
+            // first two weights tie at 41.
             maxRandomValue2 = 656;
 
             if (randomValue < maxRandomValue2)
@@ -587,13 +586,13 @@ public class Play_9 : MonoBehaviour
                 result4 = 141;
                 result5 = 195;
 
-                X = maxRandomValue2 / (result1 + result2 + result3 + result4 + result5);
+                weightScale = maxRandomValue2 / (result1 + result2 + result3 + result4 + result5);
 
-                result1 = result1 * X;
-                result2 = result2 * X;
-                result3 = result3 * X;
-                result4 = result4 * X;
-                result5 = result5 * X;
+                result1 = result1 * weightScale;
+                result2 = result2 * weightScale;
+                result3 = result3 * weightScale;
+                result4 = result4 * weightScale;
+                result5 = result5 * weightScale;
 
                 if (randomValue < result1)
                 {
@@ -619,17 +618,17 @@ public class Play_9 : MonoBehaviour
                 {
                     resultText3 = "珍しい原因";
                 }
-                OnButtonClick2();
+                ShowDeathResult();
             }
             else
             {
-                UpdateClickCountText();
+                PlaySurvivalSE();
             }
 
         }
         else if (40 <= clickCount && clickCount <= 44)
         {
-            // Ages 40–44: 937 in a million. The weights sum to 675, so X ≈ 1.388.
+            // Ages 40–44: 937 in a million. The weights sum to 675, so weightScale ≈ 1.388.
             maxRandomValue2 = 937;
 
             if (randomValue < maxRandomValue2)
@@ -640,13 +639,13 @@ public class Play_9 : MonoBehaviour
                 result4 = 208;
                 result5 = 253;
 
-                X = maxRandomValue2 / (result1 + result2 + result3 + result4 + result5);
+                weightScale = maxRandomValue2 / (result1 + result2 + result3 + result4 + result5);
 
-                result1 = result1 * X;
-                result2 = result2 * X;
-                result3 = result3 * X;
-                result4 = result4 * X;
-                result5 = result5 * X;
+                result1 = result1 * weightScale;
+                result2 = result2 * weightScale;
+                result3 = result3 * weightScale;
+                result4 = result4 * weightScale;
+                result5 = result5 * weightScale;
 
                 if (randomValue < result1)
                 {
@@ -672,17 +671,17 @@ public class Play_9 : MonoBehaviour
                 {
                     resultText3 = "珍しい原因";
                 }
-                OnButtonClick2();
+                ShowDeathResult();
             }
             else
             {
-                UpdateClickCountText();
+                PlaySurvivalSE();
             }
 
         }
         else if (45 <= clickCount && clickCount <= 49)
         {
-            // Ages 45–49: 1472 in a million. The weights sum to 1049, so X ≈ 1.403.
+            // Ages 45–49: 1472 in a million. The weights sum to 1049, so weightScale ≈ 1.403.
             maxRandomValue2 = 1472;
 
             if (randomValue < maxRandomValue2)
@@ -693,13 +692,13 @@ public class Play_9 : MonoBehaviour
                 result4 = 216;
                 result5 = 442;
 
-                X = maxRandomValue2 / (result1 + result2 + result3 + result4 + result5);
+                weightScale = maxRandomValue2 / (result1 + result2 + result3 + result4 + result5);
 
-                result1 = result1 * X;
-                result2 = result2 * X;
-                result3 = result3 * X;
-                result4 = result4 * X;
-                result5 = result5 * X;
+                result1 = result1 * weightScale;
+                result2 = result2 * weightScale;
+                result3 = result3 * weightScale;
+                result4 = result4 * weightScale;
+                result5 = result5 * weightScale;
 
                 if (randomValue < result1)
                 {
@@ -725,17 +724,17 @@ public class Play_9 : MonoBehaviour
                 {
                     resultText3 = "珍しい原因";
                 }
-                OnButtonClick2();
+                ShowDeathResult();
             }
             else
             {
-                UpdateClickCountText();
+                PlaySurvivalSE();
             }
 
         }
         else if (50 <= clickCount && clickCount <= 54)
         {
-            // Ages 50–54: 2368 in a million. The weights sum to 1692, so X ≈ 1.400.
+            // Ages 50–54: 2368 in a million. The weights sum to 1692, so weightScale ≈ 1.400.
             maxRandomValue2 = 2368;
 
             if (randomValue < maxRandomValue2)
@@ -746,13 +745,13 @@ public class Play_9 : MonoBehaviour
                 result4 = 307;
                 result5 = 817;
 
-                X = maxRandomValue2 / (result1 + result2 + result3 + result4 + result5);
+                weightScale = maxRandomValue2 / (result1 + result2 + result3 + result4 + result5);
 
-                result1 = result1 * X;
-                result2 = result2 * X;
-                result3 = result3 * X;
-                result4 = result4 * X;
-                result5 = result5 * X;
+                result1 = result1 * weightScale;
+                result2 = result2 * weightScale;
+                result3 = result3 * weightScale;
+                result4 = result4 * weightScale;
+                result5 = result5 * weightScale;
 
                 if (randomValue < result1)
                 {
@@ -778,17 +777,18 @@ public class Play_9 : MonoBehaviour
                 {
                     resultText3 = "珍しい原因";
                 }
-                OnButtonClick2();
+                ShowDeathResult();
             }
             else
             {
-                UpdateClickCountText();
+                PlaySurvivalSE();
             }
 
         }
         else if (55 <= clickCount && clickCount <= 59)
         {
-            // Ages 55–59: 3603 in a million, about 0.36%. The weights sum to 2514, so X ≈ 1.433.
+            // Ages 55–59: 3603 in a million, about 0.36%. The weights sum to 2514, so weightScale ≈
+            // 1.433.
             maxRandomValue2 = 3603;
 
             if (randomValue < maxRandomValue2)
@@ -799,13 +799,13 @@ public class Play_9 : MonoBehaviour
                 result4 = 487;
                 result5 = 1365;
 
-                X = maxRandomValue2 / (result1 + result2 + result3 + result4 + result5);
+                weightScale = maxRandomValue2 / (result1 + result2 + result3 + result4 + result5);
 
-                result1 = result1 * X;
-                result2 = result2 * X;
-                result3 = result3 * X;
-                result4 = result4 * X;
-                result5 = result5 * X;
+                result1 = result1 * weightScale;
+                result2 = result2 * weightScale;
+                result3 = result3 * weightScale;
+                result4 = result4 * weightScale;
+                result5 = result5 * weightScale;
 
                 if (randomValue < result1)
                 {
@@ -831,17 +831,17 @@ public class Play_9 : MonoBehaviour
                 {
                     resultText3 = "珍しい原因";
                 }
-                OnButtonClick2();
+                ShowDeathResult();
             }
             else
             {
-                UpdateClickCountText();
+                PlaySurvivalSE();
             }
 
         }
         else if (60 <= clickCount && clickCount <= 64)
         {
-            // Ages 60–64: 5665 in a million. The weights sum to 3911, so X ≈ 1.448.
+            // Ages 60–64: 5665 in a million. The weights sum to 3911, so weightScale ≈ 1.448.
             maxRandomValue2 = 5665;
 
             if (randomValue < maxRandomValue2)
@@ -852,13 +852,13 @@ public class Play_9 : MonoBehaviour
                 result4 = 762;
                 result5 = 2344;
 
-                X = maxRandomValue2 / (result1 + result2 + result3 + result4 + result5);
+                weightScale = maxRandomValue2 / (result1 + result2 + result3 + result4 + result5);
 
-                result1 = result1 * X;
-                result2 = result2 * X;
-                result3 = result3 * X;
-                result4 = result4 * X;
-                result5 = result5 * X;
+                result1 = result1 * weightScale;
+                result2 = result2 * weightScale;
+                result3 = result3 * weightScale;
+                result4 = result4 * weightScale;
+                result5 = result5 * weightScale;
 
                 if (randomValue < result1)
                 {
@@ -884,17 +884,17 @@ public class Play_9 : MonoBehaviour
                 {
                     resultText3 = "珍しい原因";
                 }
-                OnButtonClick2();
+                ShowDeathResult();
             }
             else
             {
-                UpdateClickCountText();
+                PlaySurvivalSE();
             }
 
         }
         else if (65 <= clickCount && clickCount <= 69)
         {
-            // Ages 65–69: 9080 in a million. The weights sum to 6127, so X ≈ 1.482.
+            // Ages 65–69: 9080 in a million. The weights sum to 6127, so weightScale ≈ 1.482.
             maxRandomValue2 = 9080;
 
             if (randomValue < maxRandomValue2)
@@ -905,13 +905,13 @@ public class Play_9 : MonoBehaviour
                 result4 = 1127;
                 result5 = 3899;
 
-                X = maxRandomValue2 / (result1 + result2 + result3 + result4 + result5);
+                weightScale = maxRandomValue2 / (result1 + result2 + result3 + result4 + result5);
 
-                result1 = result1 * X;
-                result2 = result2 * X;
-                result3 = result3 * X;
-                result4 = result4 * X;
-                result5 = result5 * X;
+                result1 = result1 * weightScale;
+                result2 = result2 * weightScale;
+                result3 = result3 * weightScale;
+                result4 = result4 * weightScale;
+                result5 = result5 * weightScale;
 
                 if (randomValue < result1)
                 {
@@ -937,17 +937,18 @@ public class Play_9 : MonoBehaviour
                 {
                     resultText3 = "珍しい原因";
                 }
-                OnButtonClick2();
+                ShowDeathResult();
             }
             else
             {
-                UpdateClickCountText();
+                PlaySurvivalSE();
             }
 
         }
         else if (70 <= clickCount && clickCount <= 74)
         {
-            // Ages 70–74: 15256 in a million, about 1.5%. The weights sum to 10061, so X ≈ 1.516.
+            // Ages 70–74: 15256 in a million, about 1.5%. The weights sum to 10061, so weightScale
+            // ≈ 1.516.
             maxRandomValue2 = 15256;
 
             if (randomValue < maxRandomValue2)
@@ -958,13 +959,13 @@ public class Play_9 : MonoBehaviour
                 result4 = 1883;
                 result5 = 6289;
 
-                X = maxRandomValue2 / (result1 + result2 + result3 + result4 + result5);
+                weightScale = maxRandomValue2 / (result1 + result2 + result3 + result4 + result5);
 
-                result1 = result1 * X;
-                result2 = result2 * X;
-                result3 = result3 * X;
-                result4 = result4 * X;
-                result5 = result5 * X;
+                result1 = result1 * weightScale;
+                result2 = result2 * weightScale;
+                result3 = result3 * weightScale;
+                result4 = result4 * weightScale;
+                result5 = result5 * weightScale;
 
                 if (randomValue < result1)
                 {
@@ -990,17 +991,17 @@ public class Play_9 : MonoBehaviour
                 {
                     resultText3 = "珍しい原因";
                 }
-                OnButtonClick2();
+                ShowDeathResult();
             }
             else
             {
-                UpdateClickCountText();
+                PlaySurvivalSE();
             }
 
         }
         else if (75 <= clickCount && clickCount <= 79)
         {
-            // Ages 75–79: 23967 in a million. The weights sum to 15009, so X ≈ 1.597.
+            // Ages 75–79: 23967 in a million. The weights sum to 15009, so weightScale ≈ 1.597.
             maxRandomValue2 = 23967;
 
             if (randomValue < maxRandomValue2)
@@ -1011,13 +1012,13 @@ public class Play_9 : MonoBehaviour
                 result4 = 3081;
                 result5 = 8645;
 
-                X = maxRandomValue2 / (result1 + result2 + result3 + result4 + result5);
+                weightScale = maxRandomValue2 / (result1 + result2 + result3 + result4 + result5);
 
-                result1 = result1 * X;
-                result2 = result2 * X;
-                result3 = result3 * X;
-                result4 = result4 * X;
-                result5 = result5 * X;
+                result1 = result1 * weightScale;
+                result2 = result2 * weightScale;
+                result3 = result3 * weightScale;
+                result4 = result4 * weightScale;
+                result5 = result5 * weightScale;
 
                 if (randomValue < result1)
                 {
@@ -1043,17 +1044,18 @@ public class Play_9 : MonoBehaviour
                 {
                     resultText3 = "珍しい原因";
                 }
-                OnButtonClick2();
+                ShowDeathResult();
             }
             else
             {
-                UpdateClickCountText();
+                PlaySurvivalSE();
             }
 
         }
         else if (80 <= clickCount && clickCount <= 84)
         {
-            // Ages 80–84: 42253 in a million, about 4.2%. The weights sum to 25507, so X ≈ 1.657.
+            // Ages 80–84: 42253 in a million, about 4.2%. The weights sum to 25507, so weightScale
+            // ≈ 1.657.
             maxRandomValue2 = 42253;
 
             if (randomValue < maxRandomValue2)
@@ -1064,13 +1066,13 @@ public class Play_9 : MonoBehaviour
                 result4 = 5831;
                 result5 = 11878;
 
-                X = maxRandomValue2 / (result1 + result2 + result3 + result4 + result5);
+                weightScale = maxRandomValue2 / (result1 + result2 + result3 + result4 + result5);
 
-                result1 = result1 * X;
-                result2 = result2 * X;
-                result3 = result3 * X;
-                result4 = result4 * X;
-                result5 = result5 * X;
+                result1 = result1 * weightScale;
+                result2 = result2 * weightScale;
+                result3 = result3 * weightScale;
+                result4 = result4 * weightScale;
+                result5 = result5 * weightScale;
 
                 if (randomValue < result1)
                 {
@@ -1096,17 +1098,18 @@ public class Play_9 : MonoBehaviour
                 {
                     resultText3 = "珍しい原因";
                 }
-                OnButtonClick2();
+                ShowDeathResult();
             }
             else
             {
-                UpdateClickCountText();
+                PlaySurvivalSE();
             }
 
         }
         else if (85 <= clickCount && clickCount <= 89)
         {
-            // Ages 85–89: 80917 in a million, about 8.1%. The weights sum to 49177, so X ≈ 1.645.
+            // Ages 85–89: 80917 in a million, about 8.1%. The weights sum to 49177, so weightScale
+            // ≈ 1.645.
             maxRandomValue2 = 80917;
 
             if (randomValue < maxRandomValue2)
@@ -1117,13 +1120,13 @@ public class Play_9 : MonoBehaviour
                 result4 = 12465;
                 result5 = 16547;
 
-                X = maxRandomValue2 / (result1 + result2 + result3 + result4 + result5);
+                weightScale = maxRandomValue2 / (result1 + result2 + result3 + result4 + result5);
 
-                result1 = result1 * X;
-                result2 = result2 * X;
-                result3 = result3 * X;
-                result4 = result4 * X;
-                result5 = result5 * X;
+                result1 = result1 * weightScale;
+                result2 = result2 * weightScale;
+                result3 = result3 * weightScale;
+                result4 = result4 * weightScale;
+                result5 = result5 * weightScale;
 
                 if (randomValue < result1)
                 {
@@ -1149,18 +1152,18 @@ public class Play_9 : MonoBehaviour
                 {
                     resultText3 = "珍しい原因";
                 }
-                OnButtonClick2();
+                ShowDeathResult();
             }
             else
             {
-                UpdateClickCountText();
+                PlaySurvivalSE();
             }
 
         }
         else if (90 <= clickCount && clickCount <= 94)
         {
-            // Ages 90–94: 147437 in a million, about 14.7%. The weights sum to 93841, so X ≈
-            // 1.571.
+            // Ages 90–94: 147437 in a million, about 14.7%. The weights sum to 93841, so
+            // weightScale ≈ 1.571.
             maxRandomValue2 = 147437;
 
             if (randomValue < maxRandomValue2)
@@ -1171,13 +1174,13 @@ public class Play_9 : MonoBehaviour
                 result4 = 24884;
                 result5 = 30045;
 
-                X = maxRandomValue2 / (result1 + result2 + result3 + result4 + result5);
+                weightScale = maxRandomValue2 / (result1 + result2 + result3 + result4 + result5);
 
-                result1 = result1 * X;
-                result2 = result2 * X;
-                result3 = result3 * X;
-                result4 = result4 * X;
-                result5 = result5 * X;
+                result1 = result1 * weightScale;
+                result2 = result2 * weightScale;
+                result3 = result3 * weightScale;
+                result4 = result4 * weightScale;
+                result5 = result5 * weightScale;
 
                 if (randomValue < result1)
                 {
@@ -1203,18 +1206,18 @@ public class Play_9 : MonoBehaviour
                 {
                     resultText3 = "珍しい原因";
                 }
-                OnButtonClick2();
+                ShowDeathResult();
             }
             else
             {
-                UpdateClickCountText();
+                PlaySurvivalSE();
             }
 
         }
         else if (95 <= clickCount && clickCount <= 99)
         {
-            // Ages 95–99: 265305 in a million, about 26.5%. The weights sum to 179866, so X ≈
-            // 1.475.
+            // Ages 95–99: 265305 in a million, about 26.5%. The weights sum to 179866, so
+            // weightScale ≈ 1.475.
             maxRandomValue2 = 265305;
 
             if (randomValue < maxRandomValue2)
@@ -1225,13 +1228,13 @@ public class Play_9 : MonoBehaviour
                 result4 = 45956;
                 result5 = 81906;
 
-                X = maxRandomValue2 / (result1 + result2 + result3 + result4 + result5);
+                weightScale = maxRandomValue2 / (result1 + result2 + result3 + result4 + result5);
 
-                result1 = result1 * X;
-                result2 = result2 * X;
-                result3 = result3 * X;
-                result4 = result4 * X;
-                result5 = result5 * X;
+                result1 = result1 * weightScale;
+                result2 = result2 * weightScale;
+                result3 = result3 * weightScale;
+                result4 = result4 * weightScale;
+                result5 = result5 * weightScale;
 
                 if (randomValue < result1)
                 {
@@ -1257,19 +1260,19 @@ public class Play_9 : MonoBehaviour
                 {
                     resultText3 = "珍しい原因";
                 }
-                OnButtonClick2();
+                ShowDeathResult();
             }
             else
             {
-                UpdateClickCountText();
+                PlaySurvivalSE();
             }
 
         }
         else
         {
             // Age 100 and above, with no upper bound: 459138 in a million, about 45.9% per tap, so
-            // the life stays in this branch until a roll ends it. The weights sum to 341793, so X
-            // ≈ 1.343.
+            // the life stays in this branch until a roll ends it. The weights sum to 341793, so
+            // weightScale ≈ 1.343.
             maxRandomValue2= 459138;
 
             if (randomValue < maxRandomValue2)
@@ -1280,13 +1283,13 @@ public class Play_9 : MonoBehaviour
                 result4 = 67172;
                 result5 = 214747;
 
-                X = maxRandomValue2 / (result1 + result2 + result3 + result4 + result5);
+                weightScale = maxRandomValue2 / (result1 + result2 + result3 + result4 + result5);
 
-                result1 = result1 * X;
-                result2 = result2 * X;
-                result3 = result3 * X;
-                result4 = result4 * X;
-                result5 = result5 * X;
+                result1 = result1 * weightScale;
+                result2 = result2 * weightScale;
+                result3 = result3 * weightScale;
+                result4 = result4 * weightScale;
+                result5 = result5 * weightScale;
 
                 if (randomValue < result1)
                 {
@@ -1312,11 +1315,11 @@ public class Play_9 : MonoBehaviour
                 {
                     resultText3 = "珍しい原因";
                 }
-                OnButtonClick2();
+                ShowDeathResult();
             }
             else
             {
-                UpdateClickCountText();
+                PlaySurvivalSE();
             }
         }
     }
@@ -1325,7 +1328,7 @@ public class Play_9 : MonoBehaviour
     /// Shows the death result. It re-derives the rank from the same randomValue and cumulative
     /// slices, so it must run right after OnButtonClick1 has set them for this roll.
     /// </summary>
-    private void OnButtonClick2()
+    private void ShowDeathResult()
     {
         isProcessing = true;
         SE_1.PlaySE(24);
@@ -1369,16 +1372,16 @@ public class Play_9 : MonoBehaviour
     /// <summary>
     /// Survival feedback only; the counter itself is set in OnButtonClick1.
     /// </summary>
-    private void UpdateClickCountText()
+    private void PlaySurvivalSE()
     {
         // On the other survivals the sound depends on how the tap arrived. From Update,
-        // pressStartTime has not yet been reset, so a held repeat plays 25. A tap with
-        // pressStartTime below clickInterval plays 27.
+        // pressHeldTime has not yet been reset, so a held repeat plays 25. A tap with
+        // pressHeldTime below clickInterval plays 27.
         if (isPlaySE26)
         {
             SE_1.PlaySE(26);
         }
-        else if (pressStartTime >= clickInterval)
+        else if (pressHeldTime >= clickInterval)
         {
             SE_1.PlaySE(25);
         }
@@ -1399,15 +1402,15 @@ public class Play_9 : MonoBehaviour
     {
         if (isButtonPressed)
         {
-            pressStartTime += Time.deltaTime;
+            pressHeldTime += Time.deltaTime;
 
-            if (pressStartTime >= clickInterval)
+            if (pressHeldTime >= clickInterval)
             {
-                // Runs before pressStartTime is reset, so UpdateClickCountText can tell a repeat
+                // Runs before pressHeldTime is reset, so PlaySurvivalSE can tell a repeat
                 // from a tap.
                 OnButtonClick1();
 
-                pressStartTime = 0f;
+                pressHeldTime = 0f;
                 // If this tap ended the life, WaitAndGameClear has already cleared
                 // isButtonPressed. These two writes therefore do not restart the repeat.
                 clickInterval = 0.15f;
@@ -1429,7 +1432,7 @@ public class Play_9 : MonoBehaviour
     public void OnButtonPressUp()
     {
         isButtonPressed = false;
-        pressStartTime = 0f;
+        pressHeldTime = 0f;
         clickInterval = 0.35f;
     }
 
@@ -1454,7 +1457,7 @@ public class Play_9 : MonoBehaviour
     /// </summary>
     private void GameClear()
     {
-        UI_1 UI_1s = FindObjectOfType<UI_1>();
+        UI_1 ui = FindObjectOfType<UI_1>();
 
         // The best age is stored as a float. GetFloat returns 0 when the key is missing, so a life
         // that ends at age 0 never writes it.
@@ -1468,7 +1471,7 @@ public class Play_9 : MonoBehaviour
         if (100 <= clickCount)
         {
             UI_1.ClearAnimationON1();
-            UI_1s.ClearObject1.GetComponent<Image>().sprite = Image_1.ClearTime10[0];
+            ui.ClearObject1.GetComponent<Image>().sprite = Image_1.ClearTime10[0];
 
             // Writes and saves only the first time, so later clears leave the stored flag as it
             // is.
@@ -1481,12 +1484,12 @@ public class Play_9 : MonoBehaviour
         else
         {
             UI_1.ClearAnimationON3();
-            UI_1s.ClearObject1.GetComponent<Image>().sprite = Image_1.ClearTime10[1];
+            ui.ClearObject1.GetComponent<Image>().sprite = Image_1.ClearTime10[1];
         }
         
         // clickCount here is the age at death, the same value as in the texts below.
-        UI_1s.Point(clickCount);
-        UI_1s.ClearText1.text = "歩んだ人生";
-        UI_1s.ClearText2.text = $"{clickCount}" + "年";
+        ui.Point(clickCount);
+        ui.ClearText1.text = "歩んだ人生";
+        ui.ClearText2.text = $"{clickCount}" + "年";
     }
 }
