@@ -65,8 +65,8 @@ public class Play_3 : MonoBehaviour
         Card1.GetComponent<SpriteRenderer>().sprite = Image_1.ALLCard1[index];
 
         // The card is turned either -90 or 90 degrees, chosen with equal odds.
-        float a = Random.Range(0, 2) == 0 ? -90f : 90f;
-        Card1.transform.rotation = Quaternion.Euler(0f, 0f, a);
+        float angle = Random.Range(0, 2) == 0 ? -90f : 90f;
+        Card1.transform.rotation = Quaternion.Euler(0f, 0f, angle);
 
         UI_1.ToggleSceneChange(false, UI_1.SceneChangeTime1);
     }

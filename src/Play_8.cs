@@ -412,10 +412,8 @@ public class Play_8 : MonoBehaviour
 
             yield return new WaitForSeconds(0.1f);
             incorrectMarks[buttonIndex].SetActive(true); // 自分の選択肢マーク
-            // This local holds the button position of the correct choice, not the prefecture index
-            // held in the field of the same name.
-            int correctIndex = FindCorrectAnswerIndex(); // 正解の選択肢マーク
-            correctMarks[correctIndex].SetActive(true);
+            int correctButtonIndex = FindCorrectAnswerIndex(); // 正解の選択肢マーク
+            correctMarks[correctButtonIndex].SetActive(true);
 
             nextButtonText.text = "画面をクリックしてください";
             nextButtonOverlay.SetActive(true); // 次の問題ポタンへ
@@ -452,7 +450,7 @@ public class Play_8 : MonoBehaviour
     //ステージクリア
     void GameClear()
     {
-        UI_1 script = Object.FindObjectOfType<UI_1>();
+        UI_1 ui = Object.FindObjectOfType<UI_1>();
         // The best score is kept as a float under "BestTime8"; the int count is compared against
         // it and written back as a float.
         if (correctAnswers > PlayerPrefs.GetFloat("BestTime8"))
@@ -467,7 +465,7 @@ public class Play_8 : MonoBehaviour
 
             if (correctAnswers > 40) //40問以上はベスト演出に切替
             {
-                script.ClearObject1.GetComponent<Image>().sprite = Image_1.ClearTime10[0];
+                ui.ClearObject1.GetComponent<Image>().sprite = Image_1.ClearTime10[0];
 
                 //ボーナスミッション
                 if (PlayerPrefs.GetInt("Mission8", 0) != 1 && correctAnswers == totalQuestions) //県問題で全員正解
@@ -477,18 +475,18 @@ public class Play_8 : MonoBehaviour
                     }
             }
             else
-                script.ClearObject1.GetComponent<Image>().sprite = Image_1.ClearTime10[1];
+                ui.ClearObject1.GetComponent<Image>().sprite = Image_1.ClearTime10[1];
         }
         else
         {
             UI_1.ClearAnimationON2();
-            script.ClearObject1.GetComponent<Image>().sprite = Image_1.ClearTime10[1];
+            ui.ClearObject1.GetComponent<Image>().sprite = Image_1.ClearTime10[1];
         }
         // Ten points per correct answer, so 35 correct gives 350.
-        script.Point(correctAnswers * 10);
+        ui.Point(correctAnswers * 10);
 
-        script.ClearText1.text = "正解率";
-        script.ClearText2.text = correctAnswers.ToString() + " / " + totalQuestions.ToString();
+        ui.ClearText1.text = "正解率";
+        ui.ClearText2.text = correctAnswers.ToString() + " / " + totalQuestions.ToString();
 
     }
 
@@ -532,8 +530,7 @@ public class Play_8 : MonoBehaviour
             SE_1.PlaySE(5); // 決定SE
             yield return new WaitForSeconds(0.1f);
 
-            Vector3 newScale = mapRect.localScale * zoomScale;
-            mapRect.localScale = newScale;
+            mapRect.localScale *= zoomScale;
             currentZoomClicks++;
             UI_1.Button1 = true;
         }
@@ -708,8 +705,8 @@ public class Play_8 : MonoBehaviour
         {
             SE_1.PlaySE(8); // エンディングSE
 
-            UI_1 script = Object.FindObjectOfType<UI_1>();
-            script.Point(1000);
+            UI_1 ui = Object.FindObjectOfType<UI_1>();
+            ui.Point(1000);
             PlayerPrefs.SetInt("Mission800", 1);
             PlayerPrefs.Save();
         }
